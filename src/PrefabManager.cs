@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class PrefabManager : MonoBehaviour
+{
+	public static PrefabManager instance;
+	public List<GameObject> listEff;
+	public List<GameObject> listSkill;
+	void Awake()
+	{
+		if (instance == this)
+			Destroy(this);
+		else
+			instance = this;
+		// Keeps this object alive across scene loads, so instance stays usable.
+		DontDestroyOnLoad(this);
+	}
+}
