@@ -103,8 +103,15 @@ public class UIManager : MonoBehaviour
             btnItem.interactable = false;
             btnInApp.interactable = true;
             btnCard.interactable = true;
-
-
+            if (cardAnim.GetComponent<RectTransform>().localPosition.x == 0)
+            {
+                cardAnim.Play("CardMoveOut");
+            }
+            else if (inappAnim.GetComponent<RectTransform>().localPosition.x == 0)
+            {
+                inappAnim.Play("InAppMoveOut");
+            }
+            itemAnim.Play("ItemMoveIn");
             StartCoroutine(DelayClick());
         }
     }
@@ -124,6 +131,7 @@ public class UIManager : MonoBehaviour
             }
             else if(itemAnim.GetComponent<RectTransform>().localPosition.x == 0)
             {
+                itemAnim.Play("ItemMoveOut");
             }
             cardAnim.Play("CardMoveIn");
        
@@ -147,6 +155,7 @@ public class UIManager : MonoBehaviour
             }
             else if (itemAnim.GetComponent<RectTransform>().localPosition.x == 0)
             {
+                itemAnim.Play("ItemMoveOut");
             }
             inappAnim.Play("InAppMoveIn");
             StartCoroutine(DelayClick());
@@ -179,7 +188,7 @@ public class UIManager : MonoBehaviour
         backGround.SetActive(false);
         menuButton.SetActive(false);
         title.SetActive(false);
-        
+        cameraUI.SetActive(false);
         listCardUI.SetActive(false);
     }
 
@@ -196,13 +205,13 @@ public class UIManager : MonoBehaviour
         backGround.SetActive(false);
         menuButton.SetActive(false);
         title.SetActive(false);
-        
+        cameraUI.SetActive(true);
         listCardUI.SetActive(false);
     }
 
     public void TakePictureClick()
     {
-        
+        ScreenCapture.CaptureScreenshot("Picture" + System.DateTime.Now.Ticks + ".png");
 
     }
     /// <summary>
