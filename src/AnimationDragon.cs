@@ -187,12 +187,13 @@ public class AnimationDragon : MonoBehaviour
     IEnumerator DelayAttackBlueEyes()
     {
        
-        // The selection is read after this delay, not at the moment of the press.
+        // The selection is read at the moment of the press, so a change during this delay does not stop the shot.
+        Transform posAppear = defaultTrackableEventHandler.posAppear;
         yield return new WaitForSeconds(1f);
 
-        GameObject bullet = FactoryController.instance.skillFactory.SpawnEnemy(0, defaultTrackableEventHandler.posAppear);
+        GameObject bullet = FactoryController.instance.skillFactory.SpawnEnemy(0, posAppear);
         // Impulse of 15 along the spawn point's forward direction.
-        bullet.GetComponent<Rigidbody>().AddForce(defaultTrackableEventHandler.posAppear.transform.forward.normalized * 15f, ForceMode.Impulse);
+        bullet.GetComponent<Rigidbody>().AddForce(posAppear.transform.forward.normalized * 15f, ForceMode.Impulse);
     }
     
     public void PressDefButton()
