@@ -55,8 +55,8 @@ public static class Program
                     return;
                 default:
                     // A public method of a script in the scene, as a Button's On Click calls it.
-                    var script = Object.FindObjectsOfType<MonoBehaviour>().First(s => s.GetType().GetMethod(words[0], Type.EmptyTypes) != null);
-                    script.GetType().GetMethod(words[0], Type.EmptyTypes).Invoke(script, null);
+                    var press = Object.FindObjectsOfType<MonoBehaviour>().Select(s => (s, handler: s.GetType().GetMethod(words[0], Type.EmptyTypes))).First(p => p.handler != null);
+                    press.handler.Invoke(press.s, null);
                     break;
             }
         }

@@ -110,11 +110,8 @@ public class MonoBehaviour : Behaviour
 {
     internal bool started;
     // Sends a message such as Awake or Update to the script, if it has that method.
-    internal bool Call(string message)
-    {
+    internal void Call(string message) =>
         GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(this, null);
-        return true;
-    }
     public void StartCoroutine(IEnumerator routine) => Player.Step(this, routine);
 }
 
@@ -313,14 +310,16 @@ public static class Player
     // Runs a coroutine to its next yield; it goes on after its WaitForSeconds or next frame.
     internal static void Step(MonoBehaviour owner, IEnumerator body)
     {
-        if (Safely(body.MoveNext)) routines.Add((owner, body, Time.time + (body.Current is WaitForSeconds w ? w.seconds : 0.01f)));
+        bool more = false;
+        Safely(() => more = body.MoveNext());
+        if (more) routines.Add((owner, body, Time.time + (body.Current is WaitForSeconds w ? w.seconds : 0.01f)));
     }
 
     // As in Unity, an exception in a script is printed and the game goes on.
-    static bool Safely(Func<bool> call)
+    static void Safely(Action call)
     {
-        try { return call(); }
-        catch (Exception e) { Debug.Log(e.GetBaseException().Message); return false; }
+        try { call(); }
+        catch (Exception e) { Debug.Log(e.GetBaseException().Message); }
     }
 
     public static void Frame()

@@ -14,7 +14,11 @@ public class ARTests
 
     static Animator Anim(string card) => GameObject.Find(card).GetComponent<Animator>();
 
-    static bool Shown(string card) => GameObject.Find(card).GetComponent<Renderer>().enabled && Anim(card).GetComponent<Collider>().enabled;
+    static bool Shown(string card)
+    {
+        var target = GameObject.Find(card);
+        return target.GetComponent<Renderer>().enabled && target.GetComponent<Collider>().enabled;
+    }
 
     [Fact]
     public void TrackingShowsCardOnlyWhileFound()
