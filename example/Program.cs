@@ -154,7 +154,7 @@ public static class Program
         var ar = Make("ARSceen").AddComponent<ARSceen>();
         ar.groupButton = Make("GroupButton", null, false);
         var prefabs = Make("PrefabManager").AddComponent<PrefabManager>();
-        var projectile = Make("Projectile");
+        var projectile = Make("Projectile", prefabs.gameObject);
         projectile.AddComponent<Rigidbody>();
         prefabs.listSkill = new() { projectile };
         Make("FactoryController").AddComponent<FactoryController>();

@@ -8,8 +8,8 @@ public class PrefabManager : MonoBehaviour
 	public List<GameObject> listSkill;
 	void Awake()
 	{
-		if (instance == this)
-			Destroy(this);
+		if (instance)
+			Destroy(gameObject);
 		else
 			instance = this;
 		// Keeps this object alive across scene loads, so instance stays usable.
