@@ -250,14 +250,7 @@ public class UIManager : MonoBehaviour
 
     public void PressRateButton()
     {
-
-
-        string url = string.Empty;
-
-        url = androidAppStoreUrl;
-
-
-        Application.OpenURL(url);
+        Application.OpenURL(androidAppStoreUrl);
     }
 
     public void PressARCamera()
